@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Game.Items
+{
+	public class GameItemAccessory : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace UITemplate
+{
+	public enum AdsResult
+	{
+		Finished,
+		Skipped,
+		Failed
+	}
+}
