@@ -128,6 +128,7 @@ public class AdsManager : MonoBehaviour
 
 	void Awake()
 	{
+		CurrentInstance = this;
 		// Screen.dpi is 0 when the density is unknown; dpxRatio then stays 1, which keeps the
 		// division in UpdateBannerSize defined. 160 dpi counts as one pixel per dp.
 		if (Screen.dpi != 0)

@@ -82,7 +82,7 @@ namespace UITemplate
 
 		public bool IsFullscreenReady()
 		{
-			return true;
+			return AdsProfiler.AdsEnabled && Time.realtimeSinceStartup - lastFullscreenTime > RewardFreq;
 		}
 
 		public bool IsRewardReady()
@@ -92,10 +92,21 @@ namespace UITemplate
 
 		public void ShowRewardAd(System.Action<AdsResult> callback)
 		{
+			Adunion4Unity.Instance.ShowVideoAd(UnityAdsAndroidRewardedZone);
+			AdVedioCallBack.Instance.SetCallback(() => callback(AdsResult.Finished));
 		}
 
 		public void ShowFullscreenAd(System.Action<AdsResult> callback = null)
 		{
+			if (IsFullscreenReady())
+			{
+				DropFullscreenCountdown();
+				ShowOfflineFullscreen(callback);
+			}
+			else if (callback != null)
+			{
+				callback(AdsResult.Failed);
+			}
 		}
 
 		public void DropFullscreenCountdown()
