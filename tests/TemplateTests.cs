@@ -30,10 +30,11 @@ public class TemplateTests : EngineTest
     public void BannerFollowsCanvasScaleToggleAndTurn()
     {
         AdsManager manager = Program.BuildScene();
-        Object.FindObjectOfType<Canvas>().scaleFactor = 2;
+        Canvas canvas = Object.FindObjectOfType<Canvas>();
+        canvas.scaleFactor = 2;
         manager.ToggleBanner(true);
         Assert.Equal(75, manager.BannerPanel.sizeDelta.y);
-        Object.FindObjectOfType<Canvas>().scaleFactor = 1;
+        canvas.scaleFactor = 1;
 
         Engine.Frame(0.25f);
         Screen.width = 1920;
