@@ -134,6 +134,13 @@ public class TemplateTests : EngineTest
         Assert.True(sound.MusicMuted);
         Assert.False(sound.GameSoundMuted);
 
+        AdsManager.PauseByAds(true);
+        AdsManager.PauseByAds(false);
+        Frames(0.5f);
+        AdsManager.PauseByAds(true);
+        Frames(1);
+        Assert.Equal(0, Time.timeScale);
+
         AdsController first = AdsController.Instance;
         Assert.True(new GameObject().AddComponent<AdsController>() == null);
         Assert.Same(first, AdsController.Instance);

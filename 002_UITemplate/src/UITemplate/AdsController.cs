@@ -230,6 +230,7 @@ namespace UITemplate
 		{
 			if (pause)
 			{
+				unPauseInTime = 0;
 				if (!gamePausedByAds)
 				{
 					gamePausedByAds = true;
