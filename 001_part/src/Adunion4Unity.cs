@@ -220,8 +220,7 @@ public class Adunion4Unity : MonoBehaviour
     {
         if (mAndroidAdClass != null)
         {
-            float bannerHeigth=mAndroidAdClass.CallStatic<float>("getBannerHeight");
-            return bannerHeigth;
+            return mAndroidAdClass.CallStatic<float>("getBannerHeight");
         } 
         else
         {

@@ -167,7 +167,7 @@ public class AdsManager : MonoBehaviour
 	{
 		// Example: height 1920 px at 480 dpi gives a ratio of 3, so 640 dp, which picks the 50 dp
 		// banner.
-		float dpx = Screen.height / (float)dpxRatio;
+		float dpx = Screen.height / dpxRatio;
 		float bannerSizeDp;
 		if (dpx > 720)
 		{
