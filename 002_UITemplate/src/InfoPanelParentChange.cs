@@ -3,8 +3,6 @@ using UnityEngine;
 public class InfoPanelParentChange : MonoBehaviour {
     public GameObject mainParent;
 
-    public InfoPanelParentChange () { }
-
     public void SetParent (Transform t) {
         // Assigning parent keeps world position; local transform values get recomputed.
         this.transform.parent = t;
