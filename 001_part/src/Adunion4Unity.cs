@@ -13,9 +13,9 @@ public class Adunion4Unity : MonoBehaviour
 
     AndroidJavaObject mWindow;
 
-    readonly string AdndroidAdPackageName = "doct.aunt.FruLab";
+    readonly string AndroidAdClassName = "doct.aunt.FruLab";
 
-    readonly string AdndroidGameApiPackageName = "com.page.biz.GameApi";
+    readonly string AndroidGameApiClassName = "com.page.biz.GameApi";
 
     readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 
@@ -51,9 +51,9 @@ public class Adunion4Unity : MonoBehaviour
         if (!isDebug)
         {
             if (mAndroidGameApiClass == null)
-                mAndroidGameApiClass = new AndroidJavaClass(AdndroidGameApiPackageName);
+                mAndroidGameApiClass = new AndroidJavaClass(AndroidGameApiClassName);
             if (mAndroidAdClass == null)
-                mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+                mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
             if (mAndroidPayClass == null)
                 mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
             if (mActivity == null)
